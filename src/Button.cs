@@ -1,5 +1,7 @@
 using UnityEngine;
 
+public delegate void ClickCallback(GameObject target);
+
 /// <summary>
 /// NGUI delivers OnClick and OnDoubleClick only to objects with a collider.
 /// </summary>

@@ -1,6 +1,9 @@
 using UnityEngine;
 using System.Collections;
 
+public delegate void OnBuyCallback();
+public enum CostType { Son, Coin, RMB }
+
 public class BuyDialog : MonoBehaviour {
 	static BuyDialog instance;
 	public UISprite iconSprite;
