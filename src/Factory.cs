@@ -23,7 +23,7 @@ public class SkillInfo
     static CostType[] _Type = new CostType[6] { CostType.RMB, CostType.RMB, CostType.RMB, CostType.RMB, CostType.Coin, CostType.Coin };
     static float[] _ManCost = new float[6] { 1000, 5000, 20000, 100000, 0, 0 };
     static float[] _CoinCost = new float[6] { 0, 0, 0, 0, 100, 200 };
-    static int[] _MaxLevel = new int[6] { 10, 10, 20, 10, 9, 9 };
+    static int[] _MaxLevel = new int[6] { 10, 10, 14, 10, 9, 9 };
     static bool[] _Open = new bool[6] { true, true, false, false, true, false };
     static float[] _Duration = new float[6] { 30, 30, 30, 30, 0, 0 };
     // 1004 and 1005 cool down 600 at level 0 and 60 less each level.
@@ -31,7 +31,7 @@ public class SkillInfo
     static float[] _TimeStep = new float[6] { 0, 0, 0, 0, 60, 60 };
     // 1002's values are fractions: the crit rate, and from level 11 the crit damage.
     static float[] _Value = new float[6] { 5, 1, 0, 1, 0, 0 };
-    static float[] _ValueStep = new float[6] { 5, 1, 0.05f, 1, 0, 0 };
+    static float[] _ValueStep = new float[6] { 5, 1, 0.04f, 1, 0, 0 };
 
     public int index;
     public CostType type;
