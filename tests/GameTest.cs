@@ -18,7 +18,9 @@ public abstract class GameTest : IDisposable
 
 	protected GameTest()
 	{
-		PlayerPrefs.path = Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt");
+		PlayerPrefs.path = Path.Combine(AppContext.BaseDirectory, "test-prefs.txt");
+		// The location lookup asks a closed port on this machine, unless a test serves it.
+		Environment.SetEnvironmentVariable("WWW_HOST", "127.0.0.1:9");
 		PlayerPrefs.DeleteAll();
 		Restart();
 	}
