@@ -38,12 +38,19 @@ public class SkillInfo
     public float manCost;
     public float coinCost;
     public int maxLevel;
-    public int level = 0;
+    int _level = 0;
     public bool isOpen;
     public bool onUse = false;
     public float duration;
     public float timeCost;
     public float skillValue;
+
+    // The level-dependent values follow each change of level.
+    public int level
+    {
+        get { return _level; }
+        set { _level = value; Init(); }
+    }
 
     public SkillInfo(int index)
     {
@@ -63,7 +70,6 @@ public class SkillInfo
         return (float)System.Math.Round(_Value[index - 1000] + _ValueStep[index - 1000] * level, 4);
     }
 
-    // Level-dependent values follow the level.
     public void Init()
     {
         skillValue = GetSkillValue(level);

@@ -103,6 +103,7 @@ public class Issue8Test : GameTest
 		TcpListener server = new TcpListener(IPAddress.Loopback, 0);
 		server.Start();
 		string url = "http://127.0.0.1:" + ((IPEndPoint)server.LocalEndpoint).Port;
+		System.Environment.SetEnvironmentVariable("WWW_HOST", url.Substring(7));
 		WWW a = ResourceM.Download(url + "/a/bomb.png");
 		Assert.Same(a, ResourceM.Download(url + "/b/bomb.jpg"));
 		WWW b = ResourceM.Download(url + "/a/bomb2.png");
