@@ -142,13 +142,14 @@ public static class Scene
 		mountainCtr.hpUp = new[] { new Vector3(-60, 120, 0), new Vector3(-20, 140, 0), new Vector3(20, 140, 0), new Vector3(60, 120, 0) };
 		mountainCtr.hpDown = new[] { new Vector3(-90, 40, 0), new Vector3(-30, 20, 0), new Vector3(30, 20, 0), new Vector3(90, 40, 0) };
 
-		// 选项卡
+		// 选项卡, the mountain tab in the middle
 		string[] tabs = { "gameBtn", "storeBtn", "systemBtn", "achiBtn", "mountainBtn" };
+		float[] x = { -256, -128, 256, 128, 0 };
 		Button[] buttons = new Button[5];
 		for (int i = 0; i < 5; i++)
 		{
 			buttons[i] = Btn(tabs[i], r, "tab" + (i + 1));
-			buttons[i].transform.localPosition = new Vector3(-256 + 128 * i, -440, 0);
+			buttons[i].transform.localPosition = new Vector3(x[i], -440, 0);
 		}
 		GameObject eatFlag = Sprite("eatFlag", r, "flag").gameObject;
 		eatFlag.SetActive(false);
