@@ -11,6 +11,10 @@ public class GameUI : MonoBehaviour
     void Awake()
     {
         instance = this;
+        Factory.attributeChangeListener += (attr) =>
+        {
+            Redraw();
+        };
         Redraw();
     }
 

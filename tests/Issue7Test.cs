@@ -30,6 +30,7 @@ public class Issue7Test : GameTest
 		Assert.Null(Find("storeUI"));
 		Assert.Contains("我已经有1.5万个儿孙了", Out("wait 0.3"));
 		Assert.Equal(20000UL, Factory.Total);
+		Assert.Equal("2万", Text("gameUI/total"));
 		Assert.Equal(1, Factory.ShareCount);
 	}
 
