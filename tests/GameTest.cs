@@ -59,6 +59,21 @@ public abstract class GameTest : IDisposable
 		return output;
 	}
 
+	// What the game prints while the commands run.
+	protected static string Out(params string[] commands)
+	{
+		TextWriter old = Console.Out;
+		StringWriter sw = new StringWriter();
+		Console.SetOut(sw);
+		try { Do(commands); } finally { Console.SetOut(old); }
+		return sw.ToString();
+	}
+
+	protected static string Text(string name)
+	{
+		return Find(name).GetComponent<UILabel>().text;
+	}
+
 	protected static GameObject Find(string name)
 	{
 		return Scene.Find(name);

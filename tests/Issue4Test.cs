@@ -6,8 +6,6 @@ public class Issue4Test : GameTest
 {
 	static string[] tabs = { "game", "store", "system", "achi", "mountain" };
 
-	static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
-
 	static Vector3 Pos(string name) { return Find(name).transform.localPosition; }
 
 	static void Flag(bool shown) { Operate.UpdateStoreFlag(); Assert.Equal(shown, Find("storeFlag") != null); }

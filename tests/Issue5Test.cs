@@ -5,8 +5,6 @@ using Xunit;
 
 public class Issue5Test : GameTest
 {
-	static string Text(string name) => Find(name).GetComponent<UILabel>().text;
-
 	[Fact]
 	public void StoreShowsSixSkillCells()
 	{
@@ -38,12 +36,8 @@ public class Issue5Test : GameTest
 	public void BuySpendsCostAndRaisesLevel()
 	{
 		Factory.HistoryCount = 5000;
-		var old = Console.Out;
-		var log = new StringWriter();
-		Console.SetOut(log);
-		string s = Do("click storeBtn", "click 神之左手", "click buy", "screen");
-		Console.SetOut(old);
-		Assert.Contains("buy 神之左手", log.ToString());
+		Assert.Contains("buy 神之左手", Out("click storeBtn", "click 神之左手", "click buy"));
+		string s = Do("screen");
 		Assert.Equal(4000UL, Factory.Total);
 		Assert.Contains("每秒攻击10次", Factory.skillitems[1000].currentdesc);
 		Assert.Contains("神之左手/level: LV:1", s);

@@ -5,17 +5,6 @@ using Xunit;
 
 public class Issue6Test : GameTest
 {
-	static string Text(string name) { return Find(name).GetComponent<UILabel>().text; }
-
-	static string Out(params string[] commands)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try { Do(commands); } finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	[Fact]
 	public void ChargeDialogDoublesSonsForCoins()
 	{

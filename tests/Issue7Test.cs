@@ -5,20 +5,6 @@ using Xunit;
 
 public class Issue7Test : GameTest
 {
-	static string Out(params string[] commands)
-	{
-		TextWriter old = Console.Out;
-		StringWriter w = new StringWriter();
-		Console.SetOut(w);
-		try { Do(commands); } finally { Console.SetOut(old); }
-		return w.ToString();
-	}
-
-	static string Text(string name)
-	{
-		return Find(name).GetComponent<UILabel>().text;
-	}
-
 	[Fact]
 	public void ShareButtonSharesFromGameTab()
 	{
