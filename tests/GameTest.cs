@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -59,14 +60,25 @@ public abstract class GameTest : IDisposable
 		return output;
 	}
 
-	// What the game prints while the commands run.
-	protected static string Out(params string[] commands)
+	// What the game prints while act runs, then while frames run (3 s at most) until `until` shows.
+	protected static string Out(Action act, string until = null)
 	{
 		TextWriter old = Console.Out;
 		StringWriter sw = new StringWriter();
 		Console.SetOut(sw);
-		try { Do(commands); } finally { Console.SetOut(old); }
+		try
+		{
+			act();
+			for (int i = 0; until != null && i < 300 && !sw.ToString().Contains(until); i++) { Engine.Frame(); Thread.Sleep(10); }
+		}
+		finally { Console.SetOut(old); }
 		return sw.ToString();
+	}
+
+	// What the game prints while the commands run.
+	protected static string Out(params string[] commands)
+	{
+		return Out(() => Do(commands));
 	}
 
 	protected static string Text(string name)

@@ -10,21 +10,6 @@ using Xunit;
 
 public class Issue3Test : GameTest
 {
-	// What the game prints while act runs, then while frames run (3 s at most) until `until` shows.
-	static string Out(Action act, string until = null)
-	{
-		TextWriter old = Console.Out;
-		StringWriter sw = new StringWriter();
-		Console.SetOut(sw);
-		try
-		{
-			act();
-			for (int i = 0; until != null && i < 300 && !sw.ToString().Contains(until); i++) { Engine.Frame(); Thread.Sleep(10); }
-		}
-		finally { Console.SetOut(old); }
-		return sw.ToString();
-	}
-
 	static string[] Playing() => Find("SoundPlay").transform.Cast<Transform>().Select(t => t.name).ToArray();
 
 	static void Buy()
