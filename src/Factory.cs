@@ -214,6 +214,5 @@ public static class Factory
         }
         foreach (int id in new List<int>(limits.Keys)) limits[id] = PlayerPrefs.GetInt("limit_" + id, 1) == 1;
         foreach (AchievementInfo info in achievements) info.reached = PlayerPrefs.GetInt("achievement_" + info.id, 0) == 1;
-        InitLevelAdd();
     }
 }

@@ -125,8 +125,9 @@ public static class Scene
 		sound.on_off = Btn("on_off", systemUI.transform, "60100_1");
 
 		GameObject achiUI = Make("achiUI", r);
-		Sprite("reward", achiUI.transform, "21045_5").gameObject.AddComponent<BoxCollider>();
-		achiUI.transform.Find("reward").gameObject.AddComponent<RewardDesc>();
+		GameObject reward = Sprite("reward", achiUI.transform, "21045_5").gameObject;
+		reward.AddComponent<BoxCollider>();
+		reward.AddComponent<RewardDesc>();
 		Label("Label", Sprite("rewarddesc", achiUI.transform, "rewarddesc").transform);
 
 		Mountain mountain = Make<Mountain>("mountainUI", r);
