@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class Issue8Test : GameTest
+public class BombAndHelperTest : GameTest
 {
 	// Random.Range's draw, fixed to n; keeps the range's end.
 	class Draw : System.Random

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Issue5Test : GameTest
+public class SkillStoreTest : GameTest
 {
 	[Fact]
 	public void StoreShowsSixSkillCells()

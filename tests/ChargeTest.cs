@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Issue6Test : GameTest
+public class ChargeTest : GameTest
 {
 	[Fact]
 	public void ChargeDialogDoublesSonsForCoins()

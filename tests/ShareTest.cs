@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class Issue7Test : GameTest
+public class ShareTest : GameTest
 {
 	[Fact]
 	public void ShareButtonSharesFromGameTab()

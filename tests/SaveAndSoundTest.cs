@@ -8,7 +8,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-public class Issue3Test : GameTest
+public class SaveAndSoundTest : GameTest
 {
 	static string[] Playing() => Find("SoundPlay").transform.Cast<Transform>().Select(t => t.name).ToArray();
 

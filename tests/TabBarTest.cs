@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class Issue4Test : GameTest
+public class TabBarTest : GameTest
 {
 	static string[] tabs = { "game", "store", "system", "achi", "mountain" };
 
