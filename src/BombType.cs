@@ -10,8 +10,8 @@ public class BombType {
 	public int type;
 	public Vector2 collision = _Collision[0];   // 碰撞区域，设定为 长方形，默认为   20*20
 
-	static string[] _IdleSprite = new string[6] {"90001_1", "90002_1", "90003_1", "90004_1", "90005_1", "90006_1"};
-	static string[][] _MoveSprite = new string[6][] {
+	static string[] _IdleSprite = new string[BOMB_MAX] {"90001_1", "90002_1", "90003_1", "90004_1", "90005_1", "90006_1"};
+	static string[][] _MoveSprite = new string[BOMB_MAX][] {
 		new string[] {"90001_1"},
 		new string[] {"90002_1"},
 		new string[] {"90003_1"},
@@ -19,16 +19,16 @@ public class BombType {
 		new string[] {"90005_1"},
         new string[] {"90006_1"}
 	};
-	static string[] _DieSprite = new string[6] {"90001_4", "90002_4", "90003_5", "90004_4", "90005_5", "90006_5"};
-	static float[] _Speed = new float[6] {50, 120, 70, 90, 50, 150};
-	static float[] _HP = new float[6] {1, 1, 4, 6, 16, 8};
-	static float[] _Hurt = new float[6] {1, 5, 3, 10, 25, 100};
+	static string[] _DieSprite = new string[BOMB_MAX] {"90001_4", "90002_4", "90003_5", "90004_4", "90005_5", "90006_5"};
+	static float[] _Speed = new float[BOMB_MAX] {50, 120, 70, 90, 50, 150};
+	static float[] _HP = new float[BOMB_MAX] {1, 1, 4, 6, 16, 8};
+	static float[] _Hurt = new float[BOMB_MAX] {1, 5, 3, 10, 25, 100};
 	
 	/// <summary>
 	/// Relative spawn weights; only the first unlocked kinds take part in the draw.
 	/// </summary>
-	static int[] _weight = new int[6] {60, 30, 20, 20, 10, 5};
-	static Vector2[] _Collision = new Vector2[6] {new Vector2(20, 20), new Vector2(10, 10), 
+	static int[] _weight = new int[BOMB_MAX] {60, 30, 20, 20, 10, 5};
+	static Vector2[] _Collision = new Vector2[BOMB_MAX] {new Vector2(20, 20), new Vector2(10, 10), 
 		new Vector2(20, 20), new Vector2(20, 80), new Vector2(30, 30), new Vector2(15, 15)};
 	
 	public static BombType New() {
