@@ -39,8 +39,7 @@ public class Main : MonoBehaviour
 
         if (string.IsNullOrEmpty(www.error))
         {
-            JsonReader r = new JsonReader(www.text);
-            JsonData data = JsonMapper.ToObject(r);
+            JsonData data = JsonMapper.ToObject(new JsonReader(www.text));
             // The casts throw if a field is missing or not a string.
             Debug.Log(string.Format("我的位置：{0}{1}省{2}市", (string)data["country"], (string)data["province"], (string)data["city"]));
         }

@@ -330,8 +330,7 @@ public class Operate : MonoBehaviour
         yield return new WaitForSeconds(.5f);
         // Total is read after the delay, so the shared score matches the captured frame.
         long total = (long)Factory.Total;
-        var t = Util.ScreenShot();
-        WeiXin.Show(t,total);
+        WeiXin.Show(Util.ScreenShot(),total);
     }
 
     /// <summary>
